@@ -1,0 +1,10 @@
+using System;
+namespace PELTEFEN.Report.Web.admin.pages
+{
+    public class editpage : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

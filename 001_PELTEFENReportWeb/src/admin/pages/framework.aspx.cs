@@ -1,0 +1,11 @@
+using System;
+namespace PELTEFEN.Report.Web.admin.pages
+{
+    public class framework : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

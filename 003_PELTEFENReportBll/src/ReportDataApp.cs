@@ -1,0 +1,111 @@
+using DoNet.Common.Data;
+using DoNet.Common.IO;
+using PELTEFEN.Report.Dal;
+using PELTEFEN.Report.Model;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using PELTEFEN.Report.Bll.DataLogic;
+
+namespace PELTEFEN.Report.Bll
+{
+    public class ReportDataApp
+    {
+        public ReportData GetData(ReportDataParam param)
+        {
+            var rtn = new ReportData();
+            try
+            {
+                var sapp = Factory.CreateDataSourceApp();
+                var source = sapp.GetById(param.DataSourceId);
+                if (source != null)
+                {
+                    var sapp1 = Factory.CreateDataServerApp();
+                    DataServer server = null;
+                    if (param.IsFramework)
+                    {
+                        var production = Factory.CreateProductionApp().GetById(param.ProductionId);
+                        server = sapp1.GetByLabel(param.DataServerLabel + "_" + production.Code);
+                    }
+                    if (server == null)
+                    {
+                        server = sapp1.GetByLabel(param.DataServerLabel);
+                    }
+                    if (server == null)
+                    {
+                        rtn.Message = "获取数据服务器配置失败:" + param.DataServerLabel;
+                    }
+                    else
+                    {
+                        source.Mappings = sapp.GetSourceMapings(source.Id);
+                        rtn = this.RequestData(param, server, source);
+                        if (param.Logic != null)
+                        {
+                            rtn = DataLogic.Factory.Run(param.Logic, rtn);
+                        }
+                    }
+                }
+                else
+                {
+                    rtn.Message = "获取数据配置失败:" + param.DataSourceId;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                Logger.Write(ex.ToString());
+                rtn.Message = ex.Message;
+            }
+            return rtn;
+        }
+
+        public ReportData RequestData(ReportDataParam param, DataServer server, DataSource source)
+        {
+            InitPar(param);
+            foreach (var p in param.Condition)
+            {
+                source.RequestParam = source.RequestParam.Replace("#" + p.Key + "#", p.Value).Replace("%" + p.Key + "%", p.Value);
+            }
+            if (server.ServerType == DataServer.DataServerType.Webservice || server.ServerType == DataServer.DataServerType.Http)
+            {
+                throw new Exception("暂不支持的服务方式:" + server.ServerType.ToString());
+            }
+            var stime = DateTime.Now;
+            var staTime = new TimeSpan(stime.Ticks);
+            var data = Dal.Factory.CreateReportDataDal().GetData(server, source.RequestParam);
+            var rdata = new ReportData(data, source.Mappings);
+            var etime = DateTime.Now;
+            var etaTime = new TimeSpan(etime.Ticks);
+            if (rdata.Tables.Count > 0)
+            {
+                rdata.Tables[0].RequestParam = source.RequestParam;
+                rdata.Tables[0].SearchTime = etaTime.TotalMilliseconds - staTime.TotalMilliseconds;
+            }
+            return rdata;
+        }
+
+        private void InitPar(ReportDataParam param)
+        {
+            if (param != null)
+            {
+                if (param.Condition == null)
+                {
+                    param.Condition = new Dictionary<string, string>();
+                }
+                if (param.Condition.ContainsKey("sys_now"))
+                {
+                    return;
+                }
+                param.Condition.Add("sys_now", DateTime.Now.ToString("yyyy-MM-dd"));
+                param.Condition.Add("sys_now{yyyy}", DateTime.Now.ToString("yyyy"));
+                param.Condition.Add("sys_now{MM}", DateTime.Now.ToString("MM"));
+                param.Condition.Add("sys_now{dd}", DateTime.Now.ToString("dd"));
+                param.Condition.Add("sys_now{HH}", DateTime.Now.ToString("HH"));
+                param.Condition.Add("sys_now{mm}", DateTime.Now.ToString("mm"));
+                param.Condition.Add("sys_now{ss}", DateTime.Now.ToString("ss"));
+                param.Condition.Add("sys_week", DateHelper.WeekOfYear(DateTime.Now).ToString());
+                param.Condition.Add("sys_weekday", DateHelper.GetWeekIntDay(DateTime.Now).ToString());
+            }
+        }
+    }
+
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace PELTEFEN.Report.Model
+{
+    /// <summary>
+    /// Connection settings for one data server, looked up by Label from report control configs.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public class DataServer
+    {
+        /// <summary>
+        /// Member order fixes the integer values returned by GetServerTypes.
+        /// </summary>
+        public enum DataServerType
+        {
+            Mysql,
+            Oracle,
+            Sqlserver,
+            Npgsql,
+            WebService,
+            Cgi
+        }
+
+        /// <summary>
+        /// Built lazily once per process and shared; the first fill is not guarded against
+        /// concurrent callers.
+        /// </summary>
+        private static Dictionary<int, string> serverTypeCollection = null;
+
+        [DataMember]
+        public int Id
+        {
+            get;
+            set;
+        }
+
+        [DataMember]
+        public string DisplayName
+        {
+            get;
+            set;
+        }
+
+        [DataMember]
+        public string Label
+        {
+            get;
+            set;
+        }
+
+        [DataMember]
+        public DataServerType ServerType
+        {
+            get;
+            set;
+        }
+
+        [DataMember]
+        public string Host
+        {
+            get;
+            set;
+        }
+
+        [DataMember]
+        public int Port
+        {
+            get;
+            set;
+        }
+
+        [DataMember]
+        public string User
+        {
+            get;
+            set;
+        }
+
+        [DataMember]
+        public string Password
+        {
+            get;
+            set;
+        }
+
+        [DataMember]
+        public string DataBase
+        {
+            get;
+            set;
+        }
+
+        [DataMember]
+        public string OtherAttr
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// Returns enum value to name, for example 0 maps to Mysql and 5 maps to Cgi.
+        /// </summary>
+        public static Dictionary<int, string> GetServerTypes()
+        {
+            if (serverTypeCollection == null)
+            {
+                serverTypeCollection = new Dictionary<int, string>();
+                string[] names = Enum.GetNames(typeof(DataServerType));
+
+                foreach (string name in names)
+                {
+                    int key = (int)Enum.Parse(typeof(DataServerType), name);
+                    serverTypeCollection.Add(key, name);
+                }
+
+            }
+
+
+            return serverTypeCollection;
+        }
+ 
+
+    }
+}

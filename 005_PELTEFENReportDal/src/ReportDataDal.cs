@@ -1,0 +1,25 @@
+using PELTEFEN.Report.Model;
+using DoNet.Common.DbUtility;
+using System.Data;
+using System.Data.Common;
+
+namespace PELTEFEN.Report.Dal
+{
+    /// <summary>
+    /// 报表数据DAL
+    /// </summary>
+    public class ReportDataDal
+    {
+        /// <summary>
+        /// 获取报表数据
+        /// </summary>
+        /// <param name="dbinfo">数据源</param>
+        /// <param name="sql">sql语句</param>
+        public DataSet GetData(DataServer dbinfo,string sql)
+        {
+            var db = DBHelper.GetReportDataDB(dbinfo);
+            var result = db.GetDataSet(sql);
+            return result;
+        }
+    }
+}
