@@ -23,7 +23,7 @@ namespace PELTEFEN.Report.Bll
         /// <param name="relegationid">关系标识</param>
         /// <param name="relegation">关系</param>
         /// <returns></returns>
-        public List<Menu> GetByRelegation(int relegationid, Menu.MenuRelegation relegation = Menu.MenuRelegation.框架)
+        public List<Menu> GetByRelegation(int relegationid, Menu.MenuRelegation relegation = Menu.MenuRelegation.Framework)
         {
             try
             {
@@ -43,7 +43,7 @@ namespace PELTEFEN.Report.Bll
         /// <returns>菜单列表</returns>
         public List<Menu> GetProductionMenus(int productionId)
         {
-            return GetByRelegation(productionId, Menu.MenuRelegation.业务);
+            return GetByRelegation(productionId, Menu.MenuRelegation.Production);
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace PELTEFEN.Report.Bll
         /// <returns>菜单列表</returns>
         public List<Menu> GetFrameworkMenus(int frameworkId)
         {
-            return GetByRelegation(frameworkId, Menu.MenuRelegation.框架);
+            return GetByRelegation(frameworkId, Menu.MenuRelegation.Framework);
         }
 
         /// <summary>

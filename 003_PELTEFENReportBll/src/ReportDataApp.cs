@@ -65,7 +65,7 @@ namespace PELTEFEN.Report.Bll
             {
                 source.RequestParam = source.RequestParam.Replace("#" + p.Key + "#", p.Value).Replace("%" + p.Key + "%", p.Value);
             }
-            if (server.ServerType == DataServer.DataServerType.Webservice || server.ServerType == DataServer.DataServerType.Http)
+            if (server.ServerType == DataServer.DataServerType.WebService || server.ServerType == DataServer.DataServerType.Cgi)
             {
                 throw new Exception("暂不支持的服务方式:" + server.ServerType.ToString());
             }

@@ -1,5 +1,6 @@
 using DoNet.Common.Data;
 using DoNet.Common.IO;
+using DoNet.Common.Security;
 using DoNet.Common.Text;
 using PELTEFEN.Report.Dal;
 using PELTEFEN.Report.Model;

@@ -13,7 +13,7 @@ namespace PELTEFEN.Report.Dal
             return result.Data;
         }
 
-        public List<Menu>GetByRelegation(int relegationid,Menu.MenuRelegation relegation = Menu.MenuRelegation.Report)
+        public List<Menu>GetByRelegation(int relegationid,Menu.MenuRelegation relegation = Menu.MenuRelegation.Framework)
         {
             var db = DBHelper.GetReportConfigDB();
             var result = db.GetDataCollection<Menu>(p => p.Relegation == relegation && p.RelegationId == relegationid);

@@ -85,7 +85,7 @@ namespace PELTEFEN.Report.Web.server
             model.Code = Request.Form["code"];
             model.DisplayName = Request.Form["name"];
             model.ReportFrameworkId = int.Parse(Request.Form["framework"]);
-            model.Status = Production.ProductionStatus.Use;
+            model.Status = Production.ProductionStatus.Open;
             var result = Factory.CreateProductionApp().Insert(model);
             return result;
         }

@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using PELTEFEN.Report.Bll;
 using PELTEFEN.Report.Model;
 using DoNet.Common.Serialization;
+using Menu = PELTEFEN.Report.Model.Menu;
 
 namespace PELTEFEN.Report.Web.admin.server
 {
