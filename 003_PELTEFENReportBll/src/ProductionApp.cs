@@ -61,7 +61,7 @@ namespace PELTEFEN.Report.Bll
 
                     if (condition.ContainsKey("status") && p.DisplayName != null)
                     {
-                        isok = p.Status.GetHashCode() == int.Parse(condition["status"]);
+                        isok = (isok || !condition.ContainsKey("name")) && p.Status.GetHashCode() == int.Parse(condition["status"]);
                     }
 
                     return isok;
@@ -86,7 +86,7 @@ namespace PELTEFEN.Report.Bll
                 }
             }
             rtn.DataCount = list.Count;
-            rtn.PageCount = list.Count / count;
+            rtn.PageCount = (list.Count + count - 1) / count;
             rtn.Index = page;
             return rtn;
         }

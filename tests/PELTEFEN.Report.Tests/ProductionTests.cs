@@ -54,5 +54,24 @@ namespace PELTEFEN.Report.Tests
             Assert.Equal(1000, duplicate["Code"]);
             Assert.Equal("当前业务编号:" + code + " 已存在。", duplicate["Message"]);
         }
+
+        [Fact]
+        public void SearchByNameWithStatusAndTheLastPartialPage()
+        {
+            var site = Site.SignedIn();
+            var name = Site.Unique("搜");
+            var open = AddProduction(site, Site.Unique("o"), name, 1);
+            AddProduction(site, Site.Unique("c"), Site.Unique("别"), 1);
+            for (var i = 0; i < 2; i++)
+            {
+                AddProduction(site, Site.Unique("p"), name, 1);
+            }
+
+            var found = site.Data("server/production.aspx?cmd=search&page=1&count=100&status=1&name=" + name);
+            Assert.Equal(3, Site.At(found, "DataCount"));
+            Assert.Equal(2, Site.At(site.Data("server/production.aspx?cmd=search&page=1&count=2&name=" + name), "PageCount"));
+            var last = site.Data("server/production.aspx?cmd=search&page=2&count=2&name=" + name);
+            Assert.Single(Site.Items(last, "Data"));
+        }
     }
 }

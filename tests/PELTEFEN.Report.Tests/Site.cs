@@ -6,6 +6,9 @@ using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
 
+// The tests share one program and its caches, as one browser after another would.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PELTEFEN.Report.Tests
 {
     /// <summary>

@@ -47,40 +47,32 @@ namespace PELTEFEN.Report.Bll.DataLogic
                 if (column == null)
                 {
                     columns.Add(new DataColumn() { Name = day, OldName = dataColumn.Name, DataType = dataColumn.DataType, Description = dataColumn.Description });
-                    var newRow = new DataRow() { ItemArray = new List<DataItem>() { new DataItem() { ColumnName = dateColumn.Name, Value = hour } } };
-                    // The hour row is added without looking for an existing one. A new day can
-                    // therefore add a second row with the same hour text.
-                    newRow.ItemArray.Add(new DataItem() { ColumnName = day, Value = cell.Value });
-                    rows.Add(newRow);
-                    continue;
                 }
-                else
+
+                var orin = GetRow(rows, new Dictionary<string, string>() { { dateColumn.Name, hour } });
+                if (orin != null)
                 {
-                    var orin = GetRow(rows, new Dictionary<string, string>() { { dateColumn.Name, hour } });
-                    if (orin != null)
+                    var orcell = GetItem(orin, day);
+                    if (orcell != null)
                     {
-                        var orcell = GetItem(orin, day);
-                        if (orcell != null)
-                        {
-                            // Repeated day and hour pairs are summed as doubles, so cell values
-                            // must be numeric.
-                            orcell.Value = (double.Parse(orcell.Value) + double.Parse(cell.Value)).ToString();
-                        }
-                        else
-                        {
-                            orin.ItemArray.Add(new DataItem() { ColumnName = day, Value = cell.Value });
-                        }
+                        // Repeated day and hour pairs are summed as doubles, so cell values
+                        // must be numeric.
+                        orcell.Value = (double.Parse(orcell.Value) + double.Parse(cell.Value)).ToString();
                     }
                     else
                     {
-                        rows.Add(new DataRow()
-                        {
-                            ItemArray = new List<DataItem>() {
-                                new DataItem() { ColumnName = dateColumn.Name, Value = hour },
-                                new DataItem() { ColumnName = day, Value = cell.Value }
-                            }
-                        });
+                        orin.ItemArray.Add(new DataItem() { ColumnName = day, Value = cell.Value });
                     }
+                }
+                else
+                {
+                    rows.Add(new DataRow()
+                    {
+                        ItemArray = new List<DataItem>() {
+                            new DataItem() { ColumnName = dateColumn.Name, Value = hour },
+                            new DataItem() { ColumnName = day, Value = cell.Value }
+                        }
+                    });
                 }
             }
 
