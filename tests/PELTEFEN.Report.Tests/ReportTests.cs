@@ -84,5 +84,34 @@ namespace PELTEFEN.Report.Tests
             var source = SourceOf(site, SavePage(site, label, "select 1"));
             Assert.Equal("获取数据服务器配置失败:nosuch", Site.At(GetData(site, "nosuch", source, "{}"), "Message"));
         }
+
+        [Fact]
+        public void NpgsqlDataServerGivesPivotedData()
+        {
+            var site = Site.SignedIn();
+            var label = Site.Unique("pg");
+            AdminTests.AddDataServer(site, label, "3", Site.PgPort, "postgres", "postgres");
+            var source = SourceOf(site, SavePage(site, label, "select area, year, amount from sales order by area, year"));
+
+            var data = GetData(site, label, source, "{}", "[{\"name\":\"RowToColumn\",\"keys\":[\"area\"],\"toColumn\":\"year\",\"subColumns\":[\"amount\"]}]");
+
+            Assert.Null(Site.At(data, "Message"));
+            Assert.Equal(new object[] { "area", "2020", "2021" }, Site.Items(data, "Tables", 0, "Columns").Select(c => Site.At(c, "Name")));
+            var rows = Site.Items(data, "Tables", 0, "Rows").Select(r => string.Join(",", Site.Items(r, "ItemArray").Select(i => Site.At(i, "Value"))));
+            Assert.Equal(new[] { "N,5,9", "S,7" }, rows);
+        }
+
+        [Fact]
+        public void WebServiceAndCgiServersAreRefused()
+        {
+            var site = Site.SignedIn();
+            foreach (var type in new[] { "WebService", "Cgi" })
+            {
+                var label = Site.Unique("ws");
+                AdminTests.AddDataServer(site, label, type == "Cgi" ? "5" : "4");
+                var source = SourceOf(site, SavePage(site, label, "select 1"));
+                Assert.Equal("暂不支持的服务方式:" + type, Site.At(GetData(site, label, source, "{}"), "Message"));
+            }
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace PELTEFEN.Report.Tests
     {
         public static readonly string Url = Environment.GetEnvironmentVariable("REPORT_URL") ?? "http://127.0.0.1:8091/";
         public static readonly string DbPort = Environment.GetEnvironmentVariable("REPORT_DB_PORT") ?? "3391";
+        public static readonly string PgPort = Environment.GetEnvironmentVariable("REPORT_PG_PORT") ?? "5491";
         public readonly CookieContainer Cookies = new CookieContainer();
         private readonly HttpClient client;
 
