@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="PELTEFEN.Report.Web.admin.server.controls" %>
