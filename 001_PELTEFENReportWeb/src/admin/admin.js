@@ -13,6 +13,7 @@ function api(path, form) {
     return fetch(root + path, init).then(function (r) { return r.json(); }).then(function (content) {
         if (content.Code === -1) {
             location.href = root + 'login.aspx?url=' + encodeURIComponent(location.href);
+            return new Promise(function () { });
         }
         if (content.Code !== 0) {
             alert(content.Message || '操作失败');

@@ -4,7 +4,7 @@
     <p>名称 <input id="sname" /> 标签 <input id="slabel" /> 类型 <select id="stype"><option value="">全部</option></select>
         <button type="button" onclick="search()">查询</button></p>
     <table>
-        <thead><tr><th>名称</th><th>标签</th><th>类型</th><th>主机</th><th>端口</th><th>数据库</th><th></th></tr></thead>
+        <thead><tr><th>名称</th><th>标签</th><th>类型</th><th>主机</th><th>端口</th><th>数据库</th><th colspan="2"></th></tr></thead>
         <tbody id="list"></tbody>
     </table>
     <h3>编辑</h3>

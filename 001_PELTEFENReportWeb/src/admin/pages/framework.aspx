@@ -2,7 +2,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <h2>框架</h2>
     <table>
-        <thead><tr><th>编号</th><th>名称</th><th></th></tr></thead>
+        <thead><tr><th>编号</th><th>名称</th><th colspan="2"></th></tr></thead>
         <tbody id="list"></tbody>
     </table>
     <p>名称 <input id="DisplayName" /><input type="hidden" id="Id" />

@@ -3,7 +3,7 @@
     <h2>模板</h2>
     <p>名称 <input id="sname" /> <button type="button" onclick="search()">查询</button></p>
     <table>
-        <thead><tr><th>编号</th><th>名称</th><th></th></tr></thead>
+        <thead><tr><th>编号</th><th>名称</th><th colspan="2"></th></tr></thead>
         <tbody id="list"></tbody>
     </table>
     <p>名称 <input id="name" /><input type="hidden" id="id" /></p>

@@ -4,7 +4,7 @@
     <p>名称 <input id="sname" /> 状态 <select id="sstatus"><option value="">全部</option><option value="1">开放</option><option value="0">关闭</option></select>
         <button type="button" onclick="search()">查询</button></p>
     <table>
-        <thead><tr><th>编号</th><th>业务编号</th><th>名称</th><th>框架</th><th>状态</th><th></th></tr></thead>
+        <thead><tr><th>编号</th><th>业务编号</th><th>名称</th><th>框架</th><th>状态</th><th colspan="2"></th></tr></thead>
         <tbody id="list"></tbody>
     </table>
     <p>业务编号 <input id="code" /> 名称 <input id="name" /> 框架 <select id="framework"></select><input type="hidden" id="id" />
