@@ -6,6 +6,7 @@
 # RUN_DIR, WEB_ROOT, WEB_PORT, DB_PORT and FCGI_PORT choose other places and ports; BACKGROUND=1 returns once it
 # answers, SKIP_BUILD=1 skips the build (test.sh uses them).
 cd "$(dirname "$0")"
+export PATH=$PATH:/usr/sbin:/sbin
 RUN_DIR=${RUN_DIR:-$PWD/.run}
 WEB_ROOT=${WEB_ROOT:-$PWD/001_PELTEFENReportWeb/src}
 WEB_PORT=${WEB_PORT:-8080}

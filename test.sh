@@ -21,7 +21,8 @@ runuser -u postgres -- "$pg/pg_ctl" -D "$RUN_DIR/pg" -l "$RUN_DIR/pg/log" -w -o 
 psql -q -h 127.0.0.1 -p $REPORT_PG_PORT -U postgres -c "create table sales (area varchar(20), year int, amount int);
     insert into sales values ('N', 2020, 5), ('S', 2020, 7), ('N', 2021, 9);"
 
-runner=$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe)
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+runner=$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 set +e
 mono "$runner" tests/PELTEFEN.Report.Tests/bin/Debug/net48/PELTEFEN.Report.Tests.dll -noappdomain | tee "$RUN_DIR/test.log"
 code=${PIPESTATUS[0]}
