@@ -327,13 +327,7 @@ namespace DoNet.Common.DbUtility
                 switch (binary.NodeType)
                 {
                     case ExpressionType.AndAlso: op = " and "; break;
-                    case ExpressionType.OrElse: op = " or "; break;
                     case ExpressionType.Equal: op = "="; break;
-                    case ExpressionType.NotEqual: op = "<>"; break;
-                    case ExpressionType.LessThan: op = "<"; break;
-                    case ExpressionType.LessThanOrEqual: op = "<="; break;
-                    case ExpressionType.GreaterThan: op = ">"; break;
-                    case ExpressionType.GreaterThanOrEqual: op = ">="; break;
                     default: throw new NotSupportedException(binary.NodeType.ToString());
                 }
                 return "(" + Sql(binary.Left, mapper, parameters) + op + Sql(binary.Right, mapper, parameters) + ")";
