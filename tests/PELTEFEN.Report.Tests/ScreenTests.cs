@@ -32,7 +32,9 @@ namespace PELTEFEN.Report.Tests
             Assert.Contains("data-page=\"" + page + "\" class=\"page\" title=\"日报\"", html);
 
             site.Data("server/production.aspx?cmd=setStatus", "id", production.ToString(), "status", "0");
-            html = site.Text("report/page.aspx?app=" + production);
+            var closed = site.Send("report/page.aspx?app=" + production);
+            Assert.Equal("utf-8", closed.Content.Headers.ContentType.CharSet);
+            html = closed.Content.ReadAsStringAsync().Result;
             Assert.Contains("当前业务已关闭", html);
             Assert.DoesNotContain("menu", html);
         }

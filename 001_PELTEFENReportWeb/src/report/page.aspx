@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="PELTEFEN.Report.Web.report.page" %>
+<%@ Page Language="C#" Inherits="PELTEFEN.Report.Web.report.page" ContentType="text/html; charset=utf-8" %>
 <% if (currentProduction != null) { %>
 <!DOCTYPE html>
 <html>
@@ -93,15 +93,17 @@
             form.submit();
         }
 
+        // Resolves once every select has its options and its default value.
         function drawToolbar(page) {
             var toolbar = document.getElementById('toolbar');
             toolbar.innerHTML = '';
+            var selects = [];
             (page.ToolbarControls || []).sort(function (a, b) { return a.Seq - b.Seq; }).forEach(function (tc) {
                 var label = toolbar.appendChild(el('label', (tc.Label || tc.DisplayName) + ' '));
                 var input = label.appendChild(el(tc.ControlName === 'select' ? 'select' : 'input'));
                 input.name = tc.DisplayName;
                 if (tc.ControlName === 'select') {
-                    getdata(tc).then(function (data) {
+                    selects.push(getdata(tc).then(function (data) {
                         var table = data.Tables && data.Tables[0];
                         (table ? table.Rows : []).forEach(function (row) {
                             var items = row.ItemArray;
@@ -109,18 +111,19 @@
                             option.value = items[0].Value;
                         });
                         input.value = tc.DefaultValue;
-                    });
+                    }));
                 } else {
                     input.value = tc.DefaultValue || '';
                 }
                 toolbar.appendChild(document.createTextNode(' '));
             });
             toolbar.appendChild(el('button', '查询'));
+            return Promise.all(selects);
         }
 
         function drawPage(page) {
             document.getElementById('title').textContent = page.DisplayName;
-            drawToolbar(page);
+            var toolbarReady = drawToolbar(page);
             var reports = document.getElementById('reports');
             reports.innerHTML = '';
             controls = [];
@@ -134,7 +137,7 @@
                     controls.push({ control: control, box: div.appendChild(el('div')) });
                 });
             });
-            query();
+            toolbarReady.then(query);
         }
 
         document.getElementById('menu').addEventListener('click', function (e) {
