@@ -123,7 +123,6 @@
 
         function drawPage(page) {
             document.getElementById('title').textContent = page.DisplayName;
-            var toolbarReady = drawToolbar(page);
             var reports = document.getElementById('reports');
             reports.innerHTML = '';
             controls = [];
@@ -137,7 +136,7 @@
                     controls.push({ control: control, box: div.appendChild(el('div')) });
                 });
             });
-            toolbarReady.then(query);
+            drawToolbar(page).then(query);
         }
 
         document.getElementById('menu').addEventListener('click', function (e) {
