@@ -50,7 +50,7 @@ namespace PELTEFEN.Report.Web
                 if (!string.IsNullOrWhiteSpace(url))
                 {
                     url = HttpUtility.UrlDecode(url);
-                    var uri = new Uri(url);
+                    var uri = new Uri(Request.Url, url);
                     if (uri.Host != Request.Url.Host)
                     {
                         Redirect("default.aspx");

@@ -54,7 +54,12 @@ namespace PELTEFEN.Report.Tests
         [Fact]
         public void MasterTellsASignedOutUserTheSessionExpired()
         {
-            Assert.Contains("登陆已失效，请重新登陆。", new Site().Text("admin/pages/framework.aspx"));
+            var response = new Site().Send("admin/pages/framework.aspx");
+            Assert.Equal("utf-8", response.Content.Headers.ContentType.CharSet);
+            var html = response.Content.ReadAsStringAsync().Result;
+            Assert.Contains("登陆已失效，请重新登陆。", html);
+            Assert.Contains("login.aspx?url=", html);
+            Assert.DoesNotContain("<h2>框架</h2>", html);
         }
 
         [Fact]

@@ -14,7 +14,11 @@ namespace PELTEFEN.Report.Web.admin.master
             LoginUserInfo user = Factory.CreateLoginApp().GetLoginUser("");
             if (user == null)
             {
+                Response.Charset = "utf-8";
                 Response.Write("登陆已失效，请重新登陆。");
+                // The screen is not drawn; the browser goes on to sign in, as admin.js sends it.
+                Response.Write("<script>location.href = '" + ResolveUrl("~/login.aspx") + "?url=' + encodeURIComponent(location.href);</script>");
+                Response.End();
             }
         }
     }

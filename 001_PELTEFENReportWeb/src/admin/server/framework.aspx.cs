@@ -76,7 +76,7 @@ namespace PELTEFEN.Report.Web.admin.server
             }
             catch (Exception)
             {
-                result = -999;
+                throw;
             }
 
             return result;
@@ -93,7 +93,7 @@ namespace PELTEFEN.Report.Web.admin.server
             }
             catch (Exception)
             {
-                result = -999;
+                throw;
             }
             return result;
 

@@ -51,14 +51,17 @@ namespace PELTEFEN.Report.Web.admin.server
             int id = int.Parse(Request["id"]);
 
             var result = Factory.CreatePageApp().GetPageConfig(id);
-            if (result != null && result.ToolbarControls != null)
+            if (result != null)
             {
                 DataServerApp dataServerApp = Factory.CreateDataServerApp();
                 DataSourceApp dataSourceApp = Factory.CreateDataSourceApp();
-                foreach (var tc in result.ToolbarControls)
+                if (result.ToolbarControls != null)
                 {
-                    tc.DataServer = dataServerApp.GetByLabel(tc.DataServerLabel);
-                    tc.DataSource = dataSourceApp.GetById(tc.DataSourceId);
+                    foreach (var tc in result.ToolbarControls)
+                    {
+                        tc.DataServer = dataServerApp.GetByLabel(tc.DataServerLabel);
+                        tc.DataSource = dataSourceApp.GetById(tc.DataSourceId);
+                    }
                 }
 
                 foreach (var r in result.Reports)
