@@ -25,8 +25,8 @@ namespace PELTEFEN.Report.Model
         }
 
         /// <summary>
-        /// Built lazily once per process and shared; the first fill is not guarded against
-        /// concurrent callers.
+        /// Built lazily and shared; it is filled before it is shared, so that concurrent first
+        /// callers each see a whole collection.
         /// </summary>
         private static Dictionary<int, string> serverTypeCollection = null;
 
@@ -107,14 +107,15 @@ namespace PELTEFEN.Report.Model
         {
             if (serverTypeCollection == null)
             {
-                serverTypeCollection = new Dictionary<int, string>();
+                var types = new Dictionary<int, string>();
                 string[] names = Enum.GetNames(typeof(DataServerType));
 
                 foreach (string name in names)
                 {
                     int key = (int)Enum.Parse(typeof(DataServerType), name);
-                    serverTypeCollection.Add(key, name);
+                    types.Add(key, name);
                 }
+                serverTypeCollection = types;
 
             }
 

@@ -151,7 +151,7 @@ namespace PELTEFEN.Report.Model
         }
 
         /// <summary>
-        /// The header cells use class "th" from this style block. Message is appended unescaped
+        /// The header cells use class "th" from this style block. Message is appended HTML-encoded
         /// after the tables.
         /// </summary>
         public string ToHtml()
@@ -167,7 +167,7 @@ namespace PELTEFEN.Report.Model
 
             if (!string.IsNullOrWhiteSpace(Message))
             {
-                sb.Append(Message);
+                sb.Append(HttpUtility.HtmlEncode(Message));
             }
 
             return sb.ToString();
@@ -445,16 +445,17 @@ namespace PELTEFEN.Report.Model
                 this.Name = dc.ColumnName;
 
             // A whole-name match, either exact or with underscores removed, replaces any partial
-            // result and stops the search for that part. Otherwise each underscore-separated part
+            // result and ends the search. Otherwise each underscore-separated part
             // is translated by its own mapping or kept as is. For example, with mappings user to
             // "User" and id to "ID", user_id with no full match gives "User_ID".
             if (mappings != null)
             {
                 var nameArray = this.Name.Split(new char[] { '_' });
                 string trimedName = this.Name.Replace("_", "");
+                bool isWhole = false;
                 foreach (var p in nameArray)
                 {
-                    if (!string.IsNullOrWhiteSpace(p))
+                    if (!isWhole && !string.IsNullOrWhiteSpace(p))
                     {
                         bool ischanged = false;
                         foreach (var dsm in mappings)
@@ -464,11 +465,10 @@ namespace PELTEFEN.Report.Model
                                 if (trimedName.Equals(dsm.Name.Trim(), StringComparison.OrdinalIgnoreCase) ||
                                     this.Name.Equals(dsm.Name.Trim(), StringComparison.OrdinalIgnoreCase))
                                 {
-                                    // A whole-name match only ends the mapping loop; later parts
-                                    // still append to DisplayName.
                                     this.DisplayName = dsm.DisplayName;
                                     this.Description = dsm.Description;
                                     ischanged = true;
+                                    isWhole = true;
                                     break;
                                 }
                                 else if (p.Equals(dsm.Name.Trim(), StringComparison.OrdinalIgnoreCase))

@@ -35,8 +35,9 @@ namespace PELTEFEN.Report.Tests
         public void HtmlEncodesNamesAndValues()
         {
             var data = DataLogicTests.Data(new[] { "<b>" }, new[] { typeof(string) }, new object[] { "<i>&" });
+            data.Message = "near '<'";
 
-            Assert.EndsWith("<table><tr><td class=\"th\">&lt;b&gt;</td></tr><tbody><tr><td>&lt;i&gt;&amp;</td></tr></tbody></table>", data.ToHtml());
+            Assert.EndsWith("<table><tr><td class=\"th\">&lt;b&gt;</td></tr><tbody><tr><td>&lt;i&gt;&amp;</td></tr></tbody></table>near &#39;&lt;&#39;", data.ToHtml());
         }
     }
 }
