@@ -162,8 +162,8 @@ namespace PELTEFEN.Report.Bll
                 throw new Exception("DisplayName不能为空");
             }
 
-            // If the lookup fails, GetByLabel returns null, and the uniqueness check then passes.
-            var oldServer = GetByLabel(server.Label);
+            // A failed lookup throws, so that the uniqueness check is not passed.
+            var oldServer = Dal.Factory.CreateDataServerDal().GetByLabel(server.Label);
             if (oldServer != null && oldServer.Id != server.Id)
             {
                 throw new Exception("label:" + server.Label + " 已存在");

@@ -59,12 +59,12 @@ namespace PELTEFEN.Report.Bll
         /// <returns>页面配置</returns>
         public PageConfig GetPageConfig(int pageId)
         {
-            // The toolbar, reports, controls and templates are attached to the cached page object.
-            // They are reloaded on every call, and every caller holding that object sees the
-            // changes.
+            // The toolbar, reports, controls and templates are reloaded on every call, onto a copy
+            // of the cached page that is this caller's own.
             var page = GetById(pageId);
             if (page != null)
             {
+                page = new PageConfig() { Id = page.Id, DisplayName = page.DisplayName, Creater = page.Creater, CreateOn = page.CreateOn };
                 page.ToolbarControls = Factory.CreateToolbarControlApp().GetByPageId(pageId);
                 page.Reports = Factory.CreateReportApp().GetByPageId(pageId);
                 if (page.Reports != null)
@@ -109,7 +109,9 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                return Dal.Factory.CreatePageDal().Update(page);
+                var rtn = Dal.Factory.CreatePageDal().Update(page);
+                Cache.Remove(PageCacheKey + page.Id);
+                return rtn;
             }
             catch (Exception ex)
             {
@@ -127,7 +129,9 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                return Dal.Factory.CreatePageDal().Delete(id);
+                var rtn = Dal.Factory.CreatePageDal().Delete(id);
+                Cache.Remove(PageCacheKey + id);
+                return rtn;
             }
             catch (Exception ex)
             {
@@ -146,6 +150,8 @@ namespace PELTEFEN.Report.Bll
             {
                 if (page.Id == 0)
                     page.Id = Insert(page);
+                if (page.Id == 0)
+                    return 0;
                 var toolbarControlApp = Factory.CreateToolbarControlApp();
                 // Toolbar controls are replaced as a set: all are deleted first, then reinserted
                 // with new Ids.

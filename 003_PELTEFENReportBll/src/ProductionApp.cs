@@ -49,6 +49,10 @@ namespace PELTEFEN.Report.Bll
         {
             var rtn = new PageData<Production>();
             var list = this.GetAll();
+            if (list == null)
+            {
+                throw new Exception("获取业务列表失败");
+            }
             if (list != null && condition != null && condition.Count > 0)
             {
                 list = list.FindAll(p =>

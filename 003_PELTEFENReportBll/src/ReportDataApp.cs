@@ -25,6 +25,10 @@ namespace PELTEFEN.Report.Bll
                     if (param.IsFramework)
                     {
                         var production = Factory.CreateProductionApp().GetById(param.ProductionId);
+                        if (production == null)
+                        {
+                            throw new Exception("获取业务配置失败:" + param.ProductionId);
+                        }
                         server = sapp1.GetByLabel(param.DataServerLabel + "_" + production.Code);
                     }
                     if (server == null)
@@ -58,12 +62,29 @@ namespace PELTEFEN.Report.Bll
             return rtn;
         }
 
+        /// <summary>
+        /// A condition value that the caller gives is sent as a parameter, which stands for a whole value: #key# or
+        /// '#key#' (or %key%). The sys_ values made here are written into the text.
+        /// </summary>
         public ReportData RequestData(ReportDataParam param, DataServer server, DataSource source)
         {
+            var given = param.Condition == null ? new List<string>() : new List<string>(param.Condition.Keys);
+            var parameters = new Dictionary<string, object>();
             InitPar(param);
             foreach (var p in param.Condition)
             {
-                source.RequestParam = source.RequestParam.Replace("#" + p.Key + "#", p.Value).Replace("%" + p.Key + "%", p.Value);
+                var value = p.Value;
+                var sql = source.RequestParam;
+                if (given.Contains(p.Key))
+                {
+                    value = (server.ServerType == DataServer.DataServerType.Oracle ? ":p" : "@p") + parameters.Count;
+                    source.RequestParam = source.RequestParam.Replace("'#" + p.Key + "#'", "#" + p.Key + "#").Replace("'%" + p.Key + "%'", "%" + p.Key + "%");
+                }
+                source.RequestParam = source.RequestParam.Replace("#" + p.Key + "#", value).Replace("%" + p.Key + "%", value);
+                if (given.Contains(p.Key) && source.RequestParam != sql)
+                {
+                    parameters.Add(value, p.Value);
+                }
             }
             if (server.ServerType == DataServer.DataServerType.WebService || server.ServerType == DataServer.DataServerType.Cgi)
             {
@@ -71,7 +92,7 @@ namespace PELTEFEN.Report.Bll
             }
             var stime = DateTime.Now;
             var staTime = new TimeSpan(stime.Ticks);
-            var data = Dal.Factory.CreateReportDataDal().GetData(server, source.RequestParam);
+            var data = Dal.Factory.CreateReportDataDal().GetData(server, source.RequestParam, parameters);
             var rdata = new ReportData(data, source.Mappings);
             var etime = DateTime.Now;
             var etaTime = new TimeSpan(etime.Ticks);

@@ -61,7 +61,7 @@ namespace PELTEFEN.Report.Bll
             catch (System.Exception ex)
             {
                 Logger.Write(ex.ToString());
-                return 0;
+                throw;
             }
         }
 
@@ -75,7 +75,7 @@ namespace PELTEFEN.Report.Bll
             catch (System.Exception ex)
             {
                 Logger.Write(ex.ToString());
-                return 0;
+                throw;
             }
         }
 
@@ -89,7 +89,7 @@ namespace PELTEFEN.Report.Bll
             catch (System.Exception ex)
             {
                 Logger.Write(ex.ToString());
-                return 0;
+                throw;
             }
         }
     }

@@ -1,5 +1,6 @@
 using PELTEFEN.Report.Model;
 using DoNet.Common.DbUtility;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 
@@ -15,10 +16,11 @@ namespace PELTEFEN.Report.Dal
         /// </summary>
         /// <param name="dbinfo">数据源</param>
         /// <param name="sql">sql语句</param>
-        public DataSet GetData(DataServer dbinfo,string sql)
+        /// <param name="parameters">sql参数</param>
+        public DataSet GetData(DataServer dbinfo,string sql, Dictionary<string, object> parameters)
         {
             var db = DBHelper.GetReportDataDB(dbinfo);
-            var result = db.GetDataSet(sql);
+            var result = db.GetDataSet(sql, parameters);
             return result;
         }
     }

@@ -208,11 +208,11 @@ namespace DoNet.Common.DbUtility
             }
         }
 
-        public DataSet GetDataSet(string sql)
+        public DataSet GetDataSet(string sql, Dictionary<string, object> parameters = null)
         {
             var ds = new DataSet();
             using (var conn = Open())
-            using (var reader = Command(conn, sql, null).ExecuteReader())
+            using (var reader = Command(conn, sql, parameters).ExecuteReader())
             {
                 do
                 {
@@ -370,6 +370,11 @@ namespace DoNet.Common.DbUtility
                     var parameter = cmd.CreateParameter();
                     parameter.ParameterName = p.Key;
                     parameter.Value = Value(p.Value);
+                    if (parameter is Npgsql.NpgsqlParameter && p.Value is string)
+                    {
+                        // Untyped, as a quoted literal is, so that PostgreSQL reads the text as the type it meets.
+                        ((Npgsql.NpgsqlParameter)parameter).NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Unknown;
+                    }
                     cmd.Parameters.Add(parameter);
                 }
             }

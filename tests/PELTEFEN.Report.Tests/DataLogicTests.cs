@@ -66,7 +66,7 @@ namespace PELTEFEN.Report.Tests
         public void RowToColumnSumsNumericCellsAndKeepsTheLastOfOthers()
         {
             var data = Data(new[] { "area", "year", "sales", "note" }, new[] { typeof(string), typeof(int), typeof(decimal), typeof(string) },
-                new object[] { "N", 2020, 5.5m, "a" }, new object[] { "N", 2020, 2m, "b" });
+                new object[] { "N", 2020, 5.5m, "a" }, new object[] { "N", 2020, null, "b" }, new object[] { "N", 2020, 2m, "b" });
 
             var sales = new RowToColumn().Run(Pivot("year", "sales"), data);
             Assert.Equal(new[] { new[] { "N", "a", "7.5" } }, Cells(sales));
@@ -107,7 +107,7 @@ namespace PELTEFEN.Report.Tests
         public void DayColumnHourRowSumsSortsByHourAndFillsMissingCells()
         {
             var data = Readings(new object[] { new System.DateTime(2020, 1, 2, 9, 0, 0), 4 }, new object[] { new System.DateTime(2020, 1, 1, 8, 0, 0), 1 },
-                new object[] { new System.DateTime(2020, 1, 1, 8, 0, 0), 2 });
+                new object[] { new System.DateTime(2020, 1, 1, 8, 0, 0), 2 }, new object[] { new System.DateTime(2020, 1, 1, 8, 0, 0), null });
 
             var result = new DataToDayColumnHourRow().Run(new ReportDataParam.LogicConfig(), data);
 

@@ -65,6 +65,9 @@ namespace PELTEFEN.Report.Tests
             var data = GetData(site, label, source, "{\"area\":\"N\"}");
             Assert.Equal(new object[] { "area", "year", "金额" }, Site.Items(data, "Tables", 0, "Columns").Select(c => Site.At(c, "DisplayName")));
             Assert.Equal(new object[] { "2020", "2021" }, Site.Items(data, "Tables", 0, "Rows").Select(r => Site.At(r, "ItemArray", 1, "Value")));
+            var apostrophe = GetData(site, label, source, "{\"area\":\"O'Hara\"}");
+            Assert.Null(Site.At(apostrophe, "Message"));
+            Assert.Empty(Site.Items(apostrophe, "Tables", 0, "Rows"));
 
             var param = "{\"DataServerLabel\":\"" + label + "\",\"DataSourceId\":" + source + ",\"Condition\":{\"area\":\"S\"}}";
             var export = site.Send("server/report.aspx?cmd=export", "dataPar", HttpUtility.UrlEncode(param), "title", "销售");
@@ -91,9 +94,9 @@ namespace PELTEFEN.Report.Tests
             var site = Site.SignedIn();
             var label = Site.Unique("pg");
             AdminTests.AddDataServer(site, label, "3", Site.PgPort, "postgres", "postgres");
-            var source = SourceOf(site, SavePage(site, label, "select area, year, amount from sales order by area, year"));
+            var source = SourceOf(site, SavePage(site, label, "select area, year, amount from sales where year >= #year# order by area, year"));
 
-            var data = GetData(site, label, source, "{}", "[{\"name\":\"RowToColumn\",\"keys\":[\"area\"],\"toColumn\":\"year\",\"subColumns\":[\"amount\"]}]");
+            var data = GetData(site, label, source, "{\"year\":\"2020\"}", "[{\"name\":\"RowToColumn\",\"keys\":[\"area\"],\"toColumn\":\"year\",\"subColumns\":[\"amount\"]}]");
 
             Assert.Null(Site.At(data, "Message"));
             Assert.Equal(new object[] { "area", "2020", "2021" }, Site.Items(data, "Tables", 0, "Columns").Select(c => Site.At(c, "Name")));

@@ -48,6 +48,18 @@ namespace PELTEFEN.Report.Bll.DataLogic
 
             return null;
         }
+
+        /// <summary>
+        /// The sum of two numeric cell values; an empty or null value adds nothing.
+        /// </summary>
+        protected string Sum(string value1, string value2)
+        {
+            if (string.IsNullOrEmpty(value1))
+                return value2;
+            if (string.IsNullOrEmpty(value2))
+                return value1;
+            return (double.Parse(value1) + double.Parse(value2)).ToString();
+        }
     }
 
 }

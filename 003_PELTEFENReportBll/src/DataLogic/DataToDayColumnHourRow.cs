@@ -56,8 +56,8 @@ namespace PELTEFEN.Report.Bll.DataLogic
                     if (orcell != null)
                     {
                         // Repeated day and hour pairs are summed as doubles, so cell values
-                        // must be numeric.
-                        orcell.Value = (double.Parse(orcell.Value) + double.Parse(cell.Value)).ToString();
+                        // must be numeric or empty.
+                        orcell.Value = Sum(orcell.Value, cell.Value);
                     }
                     else
                     {
@@ -88,9 +88,9 @@ namespace PELTEFEN.Report.Bll.DataLogic
                     return d1.Value.CompareTo(d2.Value);
             });
 
-            // The original date column is reused as the first column. Its type is changed on the
-            // shared column object.
-            dateColumn.DataType = "System.Int32";
+            // The original date column is reused as the first column, typed as the time text it
+            // now holds.
+            dateColumn.DataType = "System.String";
             columns.Insert(0, dateColumn);
 
             // Every cell missing from a row is filled with an empty string, so each row has an

@@ -123,14 +123,14 @@ namespace PELTEFEN.Report.Bll.DataLogic
                         else
                         {
                             // Numeric types are recognised by a substring of the type name. A
-                            // repeated key and column pair is summed for numeric types; for any
-                            // other type the last value wins.
+                            // repeated key and column pair is summed for numeric types, an empty
+                            // value adding nothing; for any other type the last value wins.
                             if (vc.DataType != null && (vc.DataType.IndexOf("int", StringComparison.OrdinalIgnoreCase) > -1 || vc.DataType.IndexOf("float", StringComparison.OrdinalIgnoreCase) > -1
                                 || vc.DataType.IndexOf("double", StringComparison.OrdinalIgnoreCase) > -1 || vc.DataType.IndexOf("number", StringComparison.OrdinalIgnoreCase) > -1
                                 || vc.DataType.IndexOf("decimal", StringComparison.OrdinalIgnoreCase) > -1 || vc.DataType.IndexOf("long", StringComparison.OrdinalIgnoreCase) > -1
                                  || vc.DataType.IndexOf("short", StringComparison.OrdinalIgnoreCase) > -1)
                                 )
-                                nitem.Value = (double.Parse(nitem.Value) + double.Parse(item.Value)).ToString();
+                                nitem.Value = Sum(nitem.Value, item.Value);
                             else
                                 nitem.Value = item.Value;
                         }
