@@ -53,7 +53,7 @@ namespace PELTEFEN.Report.Bll
             {
                 throw new Exception("获取业务列表失败");
             }
-            if (list != null && condition != null && condition.Count > 0)
+            if (condition != null && condition.Count > 0)
             {
                 list = list.FindAll(p =>
                 {

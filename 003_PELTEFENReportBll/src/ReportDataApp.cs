@@ -73,18 +73,16 @@ namespace PELTEFEN.Report.Bll
             InitPar(param);
             foreach (var p in param.Condition)
             {
-                var value = p.Value;
-                var sql = source.RequestParam;
                 if (given.Contains(p.Key))
                 {
-                    value = (server.ServerType == DataServer.DataServerType.Oracle ? ":p" : "@p") + parameters.Count;
-                    source.RequestParam = source.RequestParam.Replace("'#" + p.Key + "#'", "#" + p.Key + "#").Replace("'%" + p.Key + "%'", "%" + p.Key + "%");
+                    var name = (server.ServerType == DataServer.DataServerType.Oracle ? ":p" : "@p") + parameters.Count;
+                    var sql = source.RequestParam.Replace("'#" + p.Key + "#'", name).Replace("'%" + p.Key + "%'", name).Replace("#" + p.Key + "#", name).Replace("%" + p.Key + "%", name);
+                    if (sql != source.RequestParam)
+                        parameters.Add(name, p.Value);
+                    source.RequestParam = sql;
+                    continue;
                 }
-                source.RequestParam = source.RequestParam.Replace("#" + p.Key + "#", value).Replace("%" + p.Key + "%", value);
-                if (given.Contains(p.Key) && source.RequestParam != sql)
-                {
-                    parameters.Add(value, p.Value);
-                }
+                source.RequestParam = source.RequestParam.Replace("#" + p.Key + "#", p.Value).Replace("%" + p.Key + "%", p.Value);
             }
             if (server.ServerType == DataServer.DataServerType.WebService || server.ServerType == DataServer.DataServerType.Cgi)
             {

@@ -208,7 +208,7 @@ namespace DoNet.Common.DbUtility
             }
         }
 
-        public DataSet GetDataSet(string sql, Dictionary<string, object> parameters = null)
+        public DataSet GetDataSet(string sql, Dictionary<string, object> parameters)
         {
             var ds = new DataSet();
             using (var conn = Open())
