@@ -8,7 +8,7 @@
 cd "$(dirname "$0")"
 export PATH=$PATH:/usr/sbin:/sbin
 RUN_DIR=${RUN_DIR:-$PWD/.run}
-WEB_ROOT=${WEB_ROOT:-$PWD/001_PELTEFENReportWeb/src}
+WEB_ROOT=${WEB_ROOT:-$PWD/PELTEFEN.Report.Web}
 WEB_PORT=${WEB_PORT:-8080}
 DB_PORT=${DB_PORT:-3307}
 FCGI_PORT=${FCGI_PORT:-9007}
@@ -48,7 +48,7 @@ for i in $(seq 60); do sql -e "select 1" >/dev/null 2>&1 && break; sleep 1; done
 if [ -n "$new" ]; then
     sql -e "create database peltefen_report default charset utf8mb4;
         create user 'report'@'127.0.0.1' identified by 'report'; grant all on *.* to 'report'@'127.0.0.1';"
-    sql peltefen_report < 005_PELTEFENReportDal/schema.sql
+    sql peltefen_report < PELTEFEN.Report.Dal/schema.sql
 fi
 
 fastcgi-mono-server4 /applications=/:"$WEB_ROOT" /socket=tcp:127.0.0.1:"$FCGI_PORT" >"$RUN_DIR/fastcgi.log" 2>&1 &

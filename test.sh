@@ -9,7 +9,7 @@ export WEB_ROOT=$RUN_DIR/www REPORT_URL=http://127.0.0.1:8091/ REPORT_DB_PORT=33
 command -v pg_ctlcluster >/dev/null || (apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq postgresql >/dev/null)
 pg=$(ls -d /usr/lib/postgresql/*/bin | tail -1)
 trap 'runuser -u postgres -- "$pg/pg_ctl" -D "$RUN_DIR/pg" -m fast stop >/dev/null; bash start.sh stop; rm -rf "$RUN_DIR"' EXIT
-cp -r 001_PELTEFENReportWeb/src "$WEB_ROOT"
+cp -r PELTEFEN.Report.Web "$WEB_ROOT"
 rm -rf "$WEB_ROOT/App_Data"
 sed -i "s/Port=3307;/Port=$DB_PORT;/" "$WEB_ROOT/web.config"
 bash start.sh
