@@ -23,7 +23,7 @@ namespace PELTEFEN.Report.Bll
                 var source = Dal.Factory.CreateDataSourceDal().GetById(id);
                 // A null result from the data layer makes this line throw, and the method then
                 // returns null.
-                source.Mappings = GetSourceMapings(id);
+                source.Mappings = GetSourceMappings(id);
                 return source;
             }
             catch (Exception ex)
@@ -38,11 +38,11 @@ namespace PELTEFEN.Report.Bll
         /// </summary>
         /// <param name="sourceId">数据源标识</param>
         /// <returns>数据源字段映射列表</returns>
-        public List<DataSourceMapping> GetSourceMapings(int sourceId)
+        public List<DataSourceMapping> GetSourceMappings(int sourceId)
         {
             try
             {
-                return Dal.Factory.CreateDataSourceDal().GetSourceMapings(sourceId);
+                return Dal.Factory.CreateDataSourceDal().GetSourceMappings(sourceId);
             }
             catch (Exception ex)
             {

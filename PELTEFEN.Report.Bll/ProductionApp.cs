@@ -141,8 +141,8 @@ namespace PELTEFEN.Report.Bll
                 int rtn = 0;
                 lock (upsynObject)
                 {
-                    var uproduction = this.GetByCode(production.Code);
-                    if (uproduction != null)
+                    var oldProduction = this.GetByCode(production.Code);
+                    if (oldProduction != null)
                     {
                         throw new Exception("当前业务编号:" + production.Code + " 已存在。");
                     }
@@ -177,8 +177,8 @@ namespace PELTEFEN.Report.Bll
                 int rtn = 0;
                 lock (upsynObject)
                 {
-                    var uproduction = this.GetByCode(production.Code);
-                    if (uproduction != null && uproduction.Id != production.Id)
+                    var oldProduction = this.GetByCode(production.Code);
+                    if (oldProduction != null && oldProduction.Id != production.Id)
                     {
                         throw new Exception("当前业务编号:" + production.Code + " 已存在。");
                     }

@@ -16,11 +16,11 @@ namespace PELTEFEN.Report.Bll
             var rtn = new ReportData();
             try
             {
-                var sapp = Factory.CreateDataSourceApp();
-                var source = sapp.GetById(param.DataSourceId);
+                var sourceApp = Factory.CreateDataSourceApp();
+                var source = sourceApp.GetById(param.DataSourceId);
                 if (source != null)
                 {
-                    var sapp1 = Factory.CreateDataServerApp();
+                    var serverApp = Factory.CreateDataServerApp();
                     DataServer server = null;
                     if (param.IsFramework)
                     {
@@ -29,11 +29,11 @@ namespace PELTEFEN.Report.Bll
                         {
                             throw new Exception("获取业务配置失败:" + param.ProductionId);
                         }
-                        server = sapp1.GetByLabel(param.DataServerLabel + "_" + production.Code);
+                        server = serverApp.GetByLabel(param.DataServerLabel + "_" + production.Code);
                     }
                     if (server == null)
                     {
-                        server = sapp1.GetByLabel(param.DataServerLabel);
+                        server = serverApp.GetByLabel(param.DataServerLabel);
                     }
                     if (server == null)
                     {
@@ -41,7 +41,7 @@ namespace PELTEFEN.Report.Bll
                     }
                     else
                     {
-                        source.Mappings = sapp.GetSourceMapings(source.Id);
+                        source.Mappings = sourceApp.GetSourceMappings(source.Id);
                         rtn = this.RequestData(param, server, source);
                         if (param.Logic != null)
                         {

@@ -61,17 +61,17 @@ namespace PELTEFEN.Report.Dal
         public int Insert(DataServer server)
         {
             var sql = "insert into tbdataserver(displayname,label,servertype,host,port,`user`,`password`,`database`,otherattr) values(?name,?label,?servertype,?host,?port,?user,?pwd,?db,?attr);select @@identity;";
-            var paramater = new Dictionary<string, object>();
-            paramater.Add("?name", server.DisplayName);
-            paramater.Add("?label", server.Label);
-            paramater.Add("?servertype", server.ServerType);
-            paramater.Add("?host", server.Host);
-            paramater.Add("?port", server.Port);
-            paramater.Add("?user", server.User);
-            paramater.Add("?pwd", server.Password);
-            paramater.Add("?db", server.DataBase);
-            paramater.Add("?attr", server.OtherAttr);
-            var val = DBHelper.GetReportConfigDB().ExecuteScalar(sql, paramater);
+            var parameters = new Dictionary<string, object>();
+            parameters.Add("?name", server.DisplayName);
+            parameters.Add("?label", server.Label);
+            parameters.Add("?servertype", server.ServerType);
+            parameters.Add("?host", server.Host);
+            parameters.Add("?port", server.Port);
+            parameters.Add("?user", server.User);
+            parameters.Add("?pwd", server.Password);
+            parameters.Add("?db", server.DataBase);
+            parameters.Add("?attr", server.OtherAttr);
+            var val = DBHelper.GetReportConfigDB().ExecuteScalar(sql, parameters);
             if (val != DBNull.Value && val != null)
             {
                 return int.Parse(val.ToString());
@@ -82,18 +82,18 @@ namespace PELTEFEN.Report.Dal
         public int Update(DataServer server)
         {
             var sql = "update tbdataserver set displayname=?name,label=?label,servertype=?servertype,host=?host,port=?port,`user`=?user,`password`=?pwd,`database`=?db,otherattr=?attr where id=?id";
-            var paramater = new Dictionary<string, object>();
-            paramater.Add("?name", server.DisplayName);
-            paramater.Add("?label", server.Label);
-            paramater.Add("?servertype", server.ServerType);
-            paramater.Add("?host", server.Host);
-            paramater.Add("?port", server.Port);
-            paramater.Add("?user", server.User);
-            paramater.Add("?pwd", server.Password);
-            paramater.Add("?db", server.DataBase);
-            paramater.Add("?attr", server.OtherAttr);
-            paramater.Add("?id", server.Id);
-            return DBHelper.GetReportConfigDB().ExecuteNonQuery(sql, paramater);
+            var parameters = new Dictionary<string, object>();
+            parameters.Add("?name", server.DisplayName);
+            parameters.Add("?label", server.Label);
+            parameters.Add("?servertype", server.ServerType);
+            parameters.Add("?host", server.Host);
+            parameters.Add("?port", server.Port);
+            parameters.Add("?user", server.User);
+            parameters.Add("?pwd", server.Password);
+            parameters.Add("?db", server.DataBase);
+            parameters.Add("?attr", server.OtherAttr);
+            parameters.Add("?id", server.Id);
+            return DBHelper.GetReportConfigDB().ExecuteNonQuery(sql, parameters);
         }
 
         public int DeleteById(int id)

@@ -16,7 +16,7 @@ namespace PELTEFEN.Report.Dal
             return DBHelper.GetReportConfigDB().GetData<DataSource>(m => m.Id == id);
         }
 
-        public List<DataSourceMapping> GetSourceMapings(int sourceId)
+        public List<DataSourceMapping> GetSourceMappings(int sourceId)
         {
             var sql = "select * from tbdatasourcemapping where datasourceid=" + sourceId;
             var maplst = DBHelper.GetReportConfigDB().GetDataCollectionBySql<DataSourceMapping>(sql);

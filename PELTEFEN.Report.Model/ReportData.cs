@@ -451,7 +451,7 @@ namespace PELTEFEN.Report.Model
             if (mappings != null)
             {
                 var nameArray = this.Name.Split(new char[] { '_' });
-                string trimedName = this.Name.Replace("_", "");
+                string trimmedName = this.Name.Replace("_", "");
                 bool isWhole = false;
                 foreach (var p in nameArray)
                 {
@@ -462,7 +462,7 @@ namespace PELTEFEN.Report.Model
                         {
                             if (!string.IsNullOrWhiteSpace(dsm.Name))
                             {
-                                if (trimedName.Equals(dsm.Name.Trim(), StringComparison.OrdinalIgnoreCase) ||
+                                if (trimmedName.Equals(dsm.Name.Trim(), StringComparison.OrdinalIgnoreCase) ||
                                     this.Name.Equals(dsm.Name.Trim(), StringComparison.OrdinalIgnoreCase))
                                 {
                                     this.DisplayName = dsm.DisplayName;

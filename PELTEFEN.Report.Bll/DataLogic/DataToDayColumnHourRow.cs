@@ -49,19 +49,19 @@ namespace PELTEFEN.Report.Bll.DataLogic
                     columns.Add(new DataColumn() { Name = day, OldName = dataColumn.Name, DataType = dataColumn.DataType, Description = dataColumn.Description });
                 }
 
-                var orin = GetRow(rows, new Dictionary<string, string>() { { dateColumn.Name, hour } });
-                if (orin != null)
+                var hourRow = GetRow(rows, new Dictionary<string, string>() { { dateColumn.Name, hour } });
+                if (hourRow != null)
                 {
-                    var orcell = GetItem(orin, day);
-                    if (orcell != null)
+                    var dayCell = GetItem(hourRow, day);
+                    if (dayCell != null)
                     {
                         // Repeated day and hour pairs are summed as doubles, so cell values
                         // must be numeric or empty.
-                        orcell.Value = Sum(orcell.Value, cell.Value);
+                        dayCell.Value = Sum(dayCell.Value, cell.Value);
                     }
                     else
                     {
-                        orin.ItemArray.Add(new DataItem() { ColumnName = day, Value = cell.Value });
+                        hourRow.ItemArray.Add(new DataItem() { ColumnName = day, Value = cell.Value });
                     }
                 }
                 else

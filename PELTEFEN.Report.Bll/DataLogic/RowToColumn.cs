@@ -82,7 +82,7 @@ namespace PELTEFEN.Report.Bll.DataLogic
                     rows.Add(newRow);
                 }
 
-                string cname = "";
+                string columnName = "";
                 List<DataItem> tmp = new List<DataItem>();
                 foreach (var kc in keyColumns)
                 {
@@ -92,22 +92,22 @@ namespace PELTEFEN.Report.Bll.DataLogic
                         tmp.Add(item);
                         // Key values are joined with '/'. For example, region "N" and year "2020"
                         // produce the column "N/2020".
-                        cname += string.IsNullOrWhiteSpace(cname) ? item.Value : "/" + item.Value;
+                        columnName += string.IsNullOrWhiteSpace(columnName) ? item.Value : "/" + item.Value;
                     }
                 }
 
                 foreach (var vc in valueColumns)
                 {
-                    string cname2 = cname;
+                    string valueColumnName = columnName;
                     // With several value columns, the value column's name is appended, for example
                     // "N/2020/Sales".
-                    if (valueColumns.Count > 1) cname2 = cname + "/" + vc.Name;
-                    if (columns.Count(p => cname2.Equals(p.Name, StringComparison.OrdinalIgnoreCase)) == 0)
+                    if (valueColumns.Count > 1) valueColumnName = columnName + "/" + vc.Name;
+                    if (columns.Count(p => valueColumnName.Equals(p.Name, StringComparison.OrdinalIgnoreCase)) == 0)
                     {
                         columns.Add(new DataColumn()
                         {
                             DataType = vc.DataType,
-                            Name = cname2,
+                            Name = valueColumnName,
                             OldName = vc.Name,
                             Description = vc.Description,
                             Index = vc.Index
@@ -117,9 +117,9 @@ namespace PELTEFEN.Report.Bll.DataLogic
                     var item = this.GetItem(row, vc.Name);
                     if (item != null)
                     {
-                        var nitem = this.GetItem(newRow, cname2);
-                        if (nitem == null)
-                            newRow.ItemArray.Add(new DataItem() { ColumnName = cname2, Value = item.Value });
+                        var newItem = this.GetItem(newRow, valueColumnName);
+                        if (newItem == null)
+                            newRow.ItemArray.Add(new DataItem() { ColumnName = valueColumnName, Value = item.Value });
                         else
                         {
                             // Numeric types are recognised by a substring of the type name. A
@@ -130,9 +130,9 @@ namespace PELTEFEN.Report.Bll.DataLogic
                                 || vc.DataType.IndexOf("decimal", StringComparison.OrdinalIgnoreCase) > -1 || vc.DataType.IndexOf("long", StringComparison.OrdinalIgnoreCase) > -1
                                  || vc.DataType.IndexOf("short", StringComparison.OrdinalIgnoreCase) > -1)
                                 )
-                                nitem.Value = Sum(nitem.Value, item.Value);
+                                newItem.Value = Sum(newItem.Value, item.Value);
                             else
-                                nitem.Value = item.Value;
+                                newItem.Value = item.Value;
                         }
                     }
                 }

@@ -23,9 +23,9 @@ namespace PELTEFEN.Report.Web.report
                 return;
             }
 
-            int laId = 0;
-            string laIdString = Request.QueryString["app"];
-            if (string.IsNullOrWhiteSpace(laIdString) || !int.TryParse(laIdString, out laId))
+            int productionId = 0;
+            string productionIdString = Request.QueryString["app"];
+            if (string.IsNullOrWhiteSpace(productionIdString) || !int.TryParse(productionIdString, out productionId))
             {
 
                 Response.Redirect("~/production/list.aspx");
@@ -33,7 +33,7 @@ namespace PELTEFEN.Report.Web.report
             }
 
 
-            Production production = Bll.Factory.CreateProductionApp().GetById(laId);
+            Production production = Bll.Factory.CreateProductionApp().GetById(productionId);
             if (production.Status == Production.ProductionStatus.Close)
             {
                 Response.Write("当前业务已关闭，请<a href=\"../production/list.aspx\">选择其它业务。</a>");
@@ -43,9 +43,9 @@ namespace PELTEFEN.Report.Web.report
 
             var menus = Factory.CreateMenuApp().GetProductionAndFrameworkMenus(production.Id, production.ReportFrameworkId);
 
-            StringBuilder menushtml = new StringBuilder();
-            CreateMenuHtml(menushtml, menus);
-            menuHtml = menushtml.ToString();
+            StringBuilder html = new StringBuilder();
+            CreateMenuHtml(html, menus);
+            menuHtml = html.ToString();
             currentProduction = JSon.ModelToJson(production);
 
 
