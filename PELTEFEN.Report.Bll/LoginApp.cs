@@ -83,8 +83,7 @@ namespace PELTEFEN.Report.Bll
             }
 
             key = LoginUserCacheKey + key;
-            var user = Cache.Get(key) as LoginUserInfo;
-            return user;
+            return Cache.Get(key) as LoginUserInfo;
         }
 
         /// <summary>
@@ -120,8 +119,7 @@ namespace PELTEFEN.Report.Bll
         /// <returns></returns>
         public string GetLoginSessionId()
         {
-            string sessionId = Model.Cookie.Read("jmsessionid");
-            return sessionId;
+            return Model.Cookie.Read("jmsessionid");
         }
     }
 }

@@ -65,7 +65,7 @@ namespace PELTEFEN.Report.Bll
 
                     if (condition.ContainsKey("status") && p.DisplayName != null)
                     {
-                        isok = (isok || !condition.ContainsKey("name")) && p.Status.GetHashCode() == int.Parse(condition["status"]);
+                        isok = (isok || !condition.ContainsKey("name")) && (int)p.Status == int.Parse(condition["status"]);
                     }
 
                     return isok;

@@ -13,8 +13,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var list = Dal.Factory.CreateReportDal().GetByPageId(pageId);
-                return list;
+                return Dal.Factory.CreateReportDal().GetByPageId(pageId);
             }
             catch (System.Exception ex)
             {
@@ -29,8 +28,7 @@ namespace PELTEFEN.Report.Bll
             {
                 if (report.Id > 0)
                 {
-                    var rtn = Dal.Factory.CreateReportDal().Update(report);
-                    return rtn;
+                    return Dal.Factory.CreateReportDal().Update(report);
                 }
                 else
                 {

@@ -13,8 +13,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var list = Dal.Factory.CreateReportControlDal().GetByReportId(reportId);
-                return list;
+                return Dal.Factory.CreateReportControlDal().GetByReportId(reportId);
             }
             catch (System.Exception ex)
             {
@@ -27,8 +26,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var rtn = Dal.Factory.CreateReportControlDal().Insert(config);
-                return rtn;
+                return Dal.Factory.CreateReportControlDal().Insert(config);
             }
             catch (System.Exception ex)
             {
@@ -41,8 +39,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var rtn = Dal.Factory.CreateReportControlDal().DeleteByReport(reportId);
-                return rtn;
+                return Dal.Factory.CreateReportControlDal().DeleteByReport(reportId);
             }
             catch (System.Exception ex)
             {

@@ -89,15 +89,13 @@ namespace PELTEFEN.Report.Bll
                 throw new Exception("暂不支持的服务方式:" + server.ServerType.ToString());
             }
             var stime = DateTime.Now;
-            var staTime = new TimeSpan(stime.Ticks);
             var data = Dal.Factory.CreateReportDataDal().GetData(server, source.RequestParam, parameters);
             var rdata = new ReportData(data, source.Mappings);
             var etime = DateTime.Now;
-            var etaTime = new TimeSpan(etime.Ticks);
             if (rdata.Tables.Count > 0)
             {
                 rdata.Tables[0].RequestParam = source.RequestParam;
-                rdata.Tables[0].SearchTime = etaTime.TotalMilliseconds - staTime.TotalMilliseconds;
+                rdata.Tables[0].SearchTime = (etime - stime).TotalMilliseconds;
             }
             return rdata;
         }

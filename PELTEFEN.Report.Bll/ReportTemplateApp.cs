@@ -13,8 +13,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var list = Dal.Factory.CreateReportTemplateDal().Search(page, count, condition);
-                return list;
+                return Dal.Factory.CreateReportTemplateDal().Search(page, count, condition);
             }
             catch (System.Exception ex)
             {
@@ -27,8 +26,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var list = Dal.Factory.CreateReportTemplateDal().GetAll();
-                return list;
+                return Dal.Factory.CreateReportTemplateDal().GetAll();
             }
             catch (System.Exception ex)
             {
@@ -41,8 +39,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var template = Dal.Factory.CreateReportTemplateDal().GetById(id);
-                return template;
+                return Dal.Factory.CreateReportTemplateDal().GetById(id);
             }
             catch (System.Exception ex)
             {
@@ -55,8 +52,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var rtn = Dal.Factory.CreateReportTemplateDal().Insert(template);
-                return rtn;
+                return Dal.Factory.CreateReportTemplateDal().Insert(template);
             }
             catch (System.Exception ex)
             {
@@ -69,8 +65,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var rtn = Dal.Factory.CreateReportTemplateDal().Update(template);
-                return rtn;
+                return Dal.Factory.CreateReportTemplateDal().Update(template);
             }
             catch (System.Exception ex)
             {
@@ -83,8 +78,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var rtn = Dal.Factory.CreateReportTemplateDal().Delete(id);
-                return rtn;
+                return Dal.Factory.CreateReportTemplateDal().Delete(id);
             }
             catch (System.Exception ex)
             {

@@ -13,8 +13,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var list = Dal.Factory.CreateToolbarControlDal().GetByPageId(pageid);
-                return list;
+                return Dal.Factory.CreateToolbarControlDal().GetByPageId(pageid);
             }
             catch (System.Exception ex)
             {
@@ -27,8 +26,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var rtn = Dal.Factory.CreateToolbarControlDal().Insert(config);
-                return rtn;
+                return Dal.Factory.CreateToolbarControlDal().Insert(config);
             }
             catch (System.Exception ex)
             {
@@ -41,8 +39,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var rtn = Dal.Factory.CreateToolbarControlDal().Update(config);
-                return rtn;
+                return Dal.Factory.CreateToolbarControlDal().Update(config);
             }
             catch (System.Exception ex)
             {
@@ -55,8 +52,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var rtn = Dal.Factory.CreateToolbarControlDal().Delete(id);
-                return rtn;
+                return Dal.Factory.CreateToolbarControlDal().Delete(id);
             }
             catch (System.Exception ex)
             {
@@ -69,8 +65,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var rtn = Dal.Factory.CreateToolbarControlDal().DeleteByPage(pageId);
-                return rtn;
+                return Dal.Factory.CreateToolbarControlDal().DeleteByPage(pageId);
             }
             catch (System.Exception ex)
             {

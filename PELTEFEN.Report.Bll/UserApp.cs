@@ -17,8 +17,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var list = Dal.Factory.CreateUserDal().Search(page, count, condition);
-                return list;
+                return Dal.Factory.CreateUserDal().Search(page, count, condition);
             }
             catch (Exception ex)
             {
@@ -31,8 +30,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var user = Dal.Factory.CreateUserDal().GetById(id);
-                return user;
+                return Dal.Factory.CreateUserDal().GetById(id);
             }
             catch (System.Exception ex)
             {
@@ -45,8 +43,7 @@ namespace PELTEFEN.Report.Bll
         {
             try
             {
-                var user = Dal.Factory.CreateUserDal().GetByAccount(account);
-                return user;
+                return Dal.Factory.CreateUserDal().GetByAccount(account);
             }
             catch (System.Exception ex)
             {
@@ -60,8 +57,7 @@ namespace PELTEFEN.Report.Bll
             try
             {
                 password = CreatePassword(account, password);
-                var rtn = Dal.Factory.CreateUserDal().CheckPassword(account, password);
-                return rtn;
+                return Dal.Factory.CreateUserDal().CheckPassword(account, password);
             }
             catch (System.Exception ex)
             {
@@ -72,8 +68,7 @@ namespace PELTEFEN.Report.Bll
 
         private string CreatePassword(string account, string password)
         {
-            password = Security.MD5Encrypt(password);
-            return password;
+            return Security.MD5Encrypt(password);
         }
     }
 }

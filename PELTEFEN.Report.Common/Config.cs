@@ -53,8 +53,7 @@ namespace PELTEFEN.Report.Common
 
         public static string ReadConfig(string key)
         {
-            string valueStr = ConfigurationManager.AppSettings[key];
-            return valueStr;
+            return ConfigurationManager.AppSettings[key];
         }
     }
 }

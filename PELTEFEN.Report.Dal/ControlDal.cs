@@ -7,9 +7,7 @@ namespace PELTEFEN.Report.Dal
     {
         public List<Control> GetAll()
         {
-            var db = DBHelper.GetReportConfigDB();
-            var lst = db.GetDataCollection<Control>();
-            return lst;
+            return DBHelper.GetReportConfigDB().GetDataCollection<Control>();
         }
     }
 }

@@ -38,15 +38,13 @@ namespace PELTEFEN.Report.Dal
                     parammap.Add("?servertype",condition["servertype"]);
                 }
             }
-            var result = DBHelper.GetReportConfigDB().SearchDataPage<DataServer>(DataServerTableName, "*", strcondition, page, count, "", "", parammap);
-            return result;
+            return DBHelper.GetReportConfigDB().SearchDataPage<DataServer>(DataServerTableName, "*", strcondition, page, count, "", "", parammap);
         }
 
         public DataServer GetById(int id)
         {
             string sql = "select * from tbdataserver where id=" + id;
-            var result = DBHelper.GetReportConfigDB().GetDataBySql<DataServer>(sql);
-            return result;
+            return DBHelper.GetReportConfigDB().GetDataBySql<DataServer>(sql);
         }
 
         public DataServer GetByLabel(string label)
@@ -54,8 +52,7 @@ namespace PELTEFEN.Report.Dal
             var sql = "select * from tbdataserver where label=?label";
             var para = new Dictionary<string, object>();
             para.Add("?label", label);
-            var result = DBHelper.GetReportConfigDB().GetDataBySql<DataServer>(sql,null,para);
-            return result;
+            return DBHelper.GetReportConfigDB().GetDataBySql<DataServer>(sql,null,para);
         }
 
         public int Insert(DataServer server)

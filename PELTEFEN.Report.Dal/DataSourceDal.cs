@@ -19,8 +19,7 @@ namespace PELTEFEN.Report.Dal
         public List<DataSourceMapping> GetSourceMappings(int sourceId)
         {
             var sql = "select * from tbdatasourcemapping where datasourceid=" + sourceId;
-            var maplst = DBHelper.GetReportConfigDB().GetDataCollectionBySql<DataSourceMapping>(sql);
-            return maplst;
+            return DBHelper.GetReportConfigDB().GetDataCollectionBySql<DataSourceMapping>(sql);
         }
 
         public int Insert(DataSource source)

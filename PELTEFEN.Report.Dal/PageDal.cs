@@ -8,8 +8,7 @@ namespace PELTEFEN.Report.Dal
 
         public PageConfig GetById(int id)
         {
-            var model = DBHelper.GetReportConfigDB().GetData<PageConfig>(p => p.Id == id);
-            return model;
+            return DBHelper.GetReportConfigDB().GetData<PageConfig>(p => p.Id == id);
         }
 
         public int Insert(PageConfig page)

@@ -13,8 +13,7 @@ namespace PELTEFEN.Report.Dal
         public List<Production> GetAll()
         {
             string strsql = "select * from tbproduction order by createon desc";
-            var result = DBHelper.GetReportConfigDB().GetDataCollectionBySql<Production>(strsql);
-            return result;
+            return DBHelper.GetReportConfigDB().GetDataCollectionBySql<Production>(strsql);
         }
 
         public int Insert(Production production)

@@ -11,8 +11,7 @@ namespace PELTEFEN.Report.Dal
 
         public List<ReportControlConfig> GetByReportId(int reportId)
         {
-           var result = DBHelper.GetReportConfigDB().GetDataCollection<ReportControlConfig>(p => p.ReportId == reportId);
-            return result;
+            return DBHelper.GetReportConfigDB().GetDataCollection<ReportControlConfig>(p => p.ReportId == reportId);
         }
 
         public int Insert(ReportControlConfig config)

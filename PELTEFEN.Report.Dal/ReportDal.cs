@@ -10,8 +10,7 @@ namespace PELTEFEN.Report.Dal
 
         public List<ReportConfig> GetByPageId(int pageId)
         {
-            var result = DBHelper.GetReportConfigDB().GetDataCollection<ReportConfig>(p => p.PageId == pageId);
-            return result;
+            return DBHelper.GetReportConfigDB().GetDataCollection<ReportConfig>(p => p.PageId == pageId);
         }
 
         public int Insert(ReportConfig report)

@@ -20,8 +20,7 @@ namespace PELTEFEN.Report.Dal
         public DataSet GetData(DataServer dbinfo,string sql, Dictionary<string, object> parameters)
         {
             var db = DBHelper.GetReportDataDB(dbinfo);
-            var result = db.GetDataSet(sql, parameters);
-            return result;
+            return db.GetDataSet(sql, parameters);
         }
     }
 }

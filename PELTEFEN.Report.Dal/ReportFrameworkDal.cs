@@ -9,27 +9,23 @@ namespace PELTEFEN.Report.Dal
     {
         public List<ReportFramework> GetAll()
         {
-            var mapper = DBMappingInfo.Get<ReportFramework>();
             var result = DBHelper.GetReportConfigDB().Search<ReportFramework>();
             return result.Data;
         }
 
         public int Insert(ReportFramework framework)
         {
-            var db = DBHelper.GetReportConfigDB();
-            return db.Insert(framework);
+            return DBHelper.GetReportConfigDB().Insert(framework);
         }
 
         public int Update(ReportFramework framework)
         {
-            var db = DBHelper.GetReportConfigDB();
-            return db.Update(framework);
+            return DBHelper.GetReportConfigDB().Update(framework);
         }
 
         public int Delete(int id)
         {
-            var db = DBHelper.GetReportConfigDB();
-            return db.Delete<ReportFramework>(p => p.Id == id);
+            return DBHelper.GetReportConfigDB().Delete<ReportFramework>(p => p.Id == id);
         }
     }
 }

@@ -19,38 +19,32 @@ namespace PELTEFEN.Report.Dal
                 parammap.Add("?name","%"+condition["name"]+"%");
             }
             var mapper = DBMappingInfo.Get<ReportTemplate>();
-            var result = DBHelper.GetReportConfigDB().SearchDataPage<ReportTemplate>(mapper.TableName, "*", strcondition, page, count, "",mapper.Mapping, parammap);
-            return result;
+            return DBHelper.GetReportConfigDB().SearchDataPage<ReportTemplate>(mapper.TableName, "*", strcondition, page, count, "",mapper.Mapping, parammap);
         }
 
         public List<ReportTemplate> GetAll()
         {
-            var result = DBHelper.GetReportConfigDB().GetDataCollection<ReportTemplate>();
-            return result;
+            return DBHelper.GetReportConfigDB().GetDataCollection<ReportTemplate>();
         }
 
         public ReportTemplate GetById(int id)
         {
-            var model = DBHelper.GetReportConfigDB().GetData<ReportTemplate>(p => p.Id == id);
-            return model;
+            return DBHelper.GetReportConfigDB().GetData<ReportTemplate>(p => p.Id == id);
         }
 
         public int Insert(ReportTemplate template)
         {
-            var result = DBHelper.GetReportConfigDB().InsertWithIdentity(template);
-            return result;
+            return DBHelper.GetReportConfigDB().InsertWithIdentity(template);
         }
 
         public int Update(ReportTemplate template)
         {
-            var result = DBHelper.GetReportConfigDB().Update(template);
-            return result;
+            return DBHelper.GetReportConfigDB().Update(template);
         }
 
         public int Delete(int id)
         {
-            var result = DBHelper.GetReportConfigDB().Delete<ReportTemplate>(p=>p.Id==id);
-            return result;
+            return DBHelper.GetReportConfigDB().Delete<ReportTemplate>(p=>p.Id==id);
         }
     }
 }

@@ -11,31 +11,26 @@ namespace PELTEFEN.Report.Dal
 
         public List<ToolbarControlConfig> GetByPageId(int pageid)
         {
-            var result = DBHelper.GetReportConfigDB().GetDataCollection<ToolbarControlConfig>(p => p.PageId == pageid);
-            return result;
+            return DBHelper.GetReportConfigDB().GetDataCollection<ToolbarControlConfig>(p => p.PageId == pageid);
         }
 
         public int Insert(ToolbarControlConfig config)
         {
-            var result = DBHelper.GetReportConfigDB().InsertWithIdentity(config);
-            return result;
+            return DBHelper.GetReportConfigDB().InsertWithIdentity(config);
         }
 
         public int Update(ToolbarControlConfig config)
         {
-            var result = DBHelper.GetReportConfigDB().Update(config);
-            return result;
+            return DBHelper.GetReportConfigDB().Update(config);
         }
 
         public int Delete(int id)
         {
-            var result = DBHelper.GetReportConfigDB().Delete<ToolbarControlConfig>(p=>p.Id==id);
-            return result;
+            return DBHelper.GetReportConfigDB().Delete<ToolbarControlConfig>(p=>p.Id==id);
         }
         public int DeleteByPage(int pageId)
         {
-            var result = DBHelper.GetReportConfigDB().Delete<ToolbarControlConfig>(p => p.PageId == pageId);
-            return result;
+            return DBHelper.GetReportConfigDB().Delete<ToolbarControlConfig>(p => p.PageId == pageId);
         }
     }
 }

@@ -37,15 +37,13 @@ namespace PELTEFEN.Report.Dal
                     parammap.Add("?end", condition["end"]);
                 }
             }
-            var result = DBHelper.GetReportConfigDB().SearchDataPage<User>(UserTableName, "*", strcondition, page, count, "createon desc", "", parammap);
-            return result;
+            return DBHelper.GetReportConfigDB().SearchDataPage<User>(UserTableName, "*", strcondition, page, count, "createon desc", "", parammap);
         }
 
         public User GetById(int id)
         {
             string sql = "select * from tbuser where id="+id;
-            var result = DBHelper.GetReportConfigDB().GetDataBySql<User>(sql);
-            return result;
+            return DBHelper.GetReportConfigDB().GetDataBySql<User>(sql);
         }
 
         public User GetByAccount(string account)
@@ -53,8 +51,7 @@ namespace PELTEFEN.Report.Dal
             var sql = "select * from tbuser where account=?account";
             var para = new Dictionary<string, object>();
             para.Add("?account", account);
-            var result = DBHelper.GetReportConfigDB().GetDataBySql<User>(sql,null,para);
-            return result;
+            return DBHelper.GetReportConfigDB().GetDataBySql<User>(sql,null,para);
         }
 
         public bool CheckPassword(string account,string password)
@@ -76,20 +73,19 @@ namespace PELTEFEN.Report.Dal
                 {"?account",account },
                 {"?pwd",password }
             });
-            return int.Parse(result.ToString()) > 0;
+            return result > 0;
         }
 
         public int Add(User user,string password)
         {
             var sql = "insert into tbuser(account, nickname, createon, `password`) values(?account,?nickname,?createon,?pwd)";
-            var result = DBHelper.GetReportConfigDB().ExecuteNonQuery(sql, new Dictionary<string, object>
+            return DBHelper.GetReportConfigDB().ExecuteNonQuery(sql, new Dictionary<string, object>
             {
                 {"?account",user.Account },
                 {"?nickname",user.NickName },
                 {"?createon",DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")},
                 {"?pwd",password}
             });
-            return result;
         }
     }
 }

@@ -25,9 +25,7 @@ namespace PELTEFEN.Report.Model
         /// </summary>
         public static ServerData FromJSON(string source)
         {
-            var data = JSon.JsonToModel<ServerData>(source);
-
-            return data;
+            return JSon.JsonToModel<ServerData>(source);
         }
     }
 
@@ -133,9 +131,7 @@ namespace PELTEFEN.Report.Model
 
         public static ReportData FromJSON(string source)
         {
-            var data = JSon.JsonToModel<ReportData>(source);
-
-            return data;
+            return JSon.JsonToModel<ReportData>(source);
         }
 
 
@@ -146,8 +142,7 @@ namespace PELTEFEN.Report.Model
 
         public static ReportData FromString(string source)
         {
-            ReportData data = FormatterHelper.XMLDerObjectFromString<ReportData>(source);
-            return data;
+            return FormatterHelper.XMLDerObjectFromString<ReportData>(source);
         }
 
         /// <summary>

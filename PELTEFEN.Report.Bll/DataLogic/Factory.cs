@@ -15,10 +15,8 @@ namespace PELTEFEN.Report.Bll.DataLogic
                 return data;
 
             var type = typeof(BaseLogic).Assembly.GetType("PELTEFEN.Report.Bll.DataLogic." + logic.Name);
-            var obj = Activator.CreateInstance(type);
-            var method_run = (BaseLogic)obj;
-            data = method_run.Run(logic, data);
-            return data;
+            var logicObject = (BaseLogic)Activator.CreateInstance(type);
+            return logicObject.Run(logic, data);
         }
 
         /// <summary>

@@ -83,13 +83,11 @@ namespace PELTEFEN.Report.Bll.DataLogic
                 }
 
                 string columnName = "";
-                List<DataItem> tmp = new List<DataItem>();
                 foreach (var kc in keyColumns)
                 {
                     var item = this.GetItem(row, kc.Name);
                     if (item != null)
                     {
-                        tmp.Add(item);
                         // Key values are joined with '/'. For example, region "N" and year "2020"
                         // produce the column "N/2020".
                         columnName += string.IsNullOrWhiteSpace(columnName) ? item.Value : "/" + item.Value;

@@ -42,8 +42,7 @@ namespace PELTEFEN.Report.Web.server
 
         object GetAllFrameworks()
         {
-            var result = Factory.CreateFrameworkApp().GetAll();
-            return result;
+            return Factory.CreateFrameworkApp().GetAll();
         }
     }
 }

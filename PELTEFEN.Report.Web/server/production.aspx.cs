@@ -75,8 +75,7 @@ namespace PELTEFEN.Report.Web.server
                 search.Add("status", HttpUtility.UrlDecode(Request.QueryString["status"]));
             }
 
-            var result = Factory.CreateProductionApp().Search(page, count, search);
-            return result;
+            return Factory.CreateProductionApp().Search(page, count, search);
         }
 
         int Add(LoginUserInfo user)
@@ -86,8 +85,7 @@ namespace PELTEFEN.Report.Web.server
             model.DisplayName = Request.Form["name"];
             model.ReportFrameworkId = int.Parse(Request.Form["framework"]);
             model.Status = Production.ProductionStatus.Open;
-            var result = Factory.CreateProductionApp().Insert(model);
-            return result;
+            return Factory.CreateProductionApp().Insert(model);
         }
 
         int Update(LoginUserInfo user)
@@ -97,16 +95,14 @@ namespace PELTEFEN.Report.Web.server
             model.Code = Request.Form["code"];
             model.DisplayName = Request.Form["name"];
             model.ReportFrameworkId = int.Parse(Request.Form["framework"]);
-            var result = Factory.CreateProductionApp().Update(model);
-            return result;
+            return Factory.CreateProductionApp().Update(model);
         }
 
         int SetStatus(LoginUserInfo user)
         {
             int id = int.Parse(Request.Form["id"]);
             Production.ProductionStatus status = (Production.ProductionStatus)int.Parse(Request.Form["status"]);
-            var result = Factory.CreateProductionApp().SetStatus(id, status);
-            return result;
+            return Factory.CreateProductionApp().SetStatus(id, status);
         }
         #endregion
     }

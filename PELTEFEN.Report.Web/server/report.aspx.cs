@@ -43,10 +43,7 @@ namespace PELTEFEN.Report.Web.server
         {
             int id = int.Parse(Request["id"]);
 
-            PageConfig page = Factory.CreatePageApp().GetPageConfig(id);
-
-
-            return page;
+            return Factory.CreatePageApp().GetPageConfig(id);
         }
 
         ReportData GetData(HttpContext context)
@@ -55,9 +52,7 @@ namespace PELTEFEN.Report.Web.server
             var param = JSon.JsonToModel<ReportDataParam>(s);
 
 
-            var reportDataResult = Factory.CreateReportDataApp().GetData(param);
-
-            return reportDataResult;
+            return Factory.CreateReportDataApp().GetData(param);
         }
 
         int ExportData(HttpContext context)

@@ -16,7 +16,7 @@ namespace PELTEFEN.Report.Web.admin.pages
             ProductionApp productionApp = Factory.CreateProductionApp();
             int page = 0;
             int count = 100;
-            PageData<Production> result = productionApp.Search(page, count, new Dictionary<string, string>() { { "status", Production.ProductionStatus.Open.GetHashCode().ToString() } });
+            PageData<Production> result = productionApp.Search(page, count, new Dictionary<string, string>() { { "status", ((int)Production.ProductionStatus.Open).ToString() } });
 
             productions = result.Data;
 

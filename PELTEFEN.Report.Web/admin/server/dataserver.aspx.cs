@@ -64,9 +64,7 @@ namespace PELTEFEN.Report.Web.admin.server
             if (!string.IsNullOrWhiteSpace(host)) search.Add("host", host);
             if (!string.IsNullOrWhiteSpace(serverType)) search.Add("servertype", serverType);
 
-            var result = Factory.CreateDataServerApp().Search(page, count, search);
-
-            return result;
+            return Factory.CreateDataServerApp().Search(page, count, search);
 
         }
 

@@ -51,32 +51,23 @@ namespace PELTEFEN.Report.Web.admin.server
 
         object Search()
         {
-            var result = Factory.CreateFrameworkApp().GetAll();
-            return result;
+            return Factory.CreateFrameworkApp().GetAll();
         }
 
         int Save()
         {
             int result = 0;
+            ReportFramework model = new ReportFramework();
+            model.Id = Convert.ToInt32(Request["Id"]);
+            model.DisplayName = Request["DisplayName"];
 
-            try
+            if (model.Id > 0)
             {
-                ReportFramework model = new ReportFramework();
-                model.Id = Convert.ToInt32(Request["Id"]);
-                model.DisplayName = Convert.ToString(Request["DisplayName"]);
-
-                if (model.Id > 0)
-                {
-                    result = Factory.CreateFrameworkApp().Update(model);
-                }
-                else
-                {
-                    result = Factory.CreateFrameworkApp().Insert(model);
-                }
+                result = Factory.CreateFrameworkApp().Update(model);
             }
-            catch (Exception)
+            else
             {
-                throw;
+                result = Factory.CreateFrameworkApp().Insert(model);
             }
 
             return result;
@@ -84,19 +75,8 @@ namespace PELTEFEN.Report.Web.admin.server
 
         int Delete()
         {
-
-            int result = 0;
-            try
-            {
-                int id = Convert.ToInt32(Request["Id"]);
-                result = Factory.CreateFrameworkApp().Delete(id);
-            }
-            catch (Exception)
-            {
-                throw;
-            }
-            return result;
-
+            int id = Convert.ToInt32(Request["Id"]);
+            return Factory.CreateFrameworkApp().Delete(id);
         }
     }
 

@@ -58,16 +58,13 @@ namespace PELTEFEN.Report.Web.admin.server
             int id = int.Parse(Request["id"]);
 
 
-            var result = Factory.CreateMenuApp().GetByRelegation(id, relegation);
-            return result;
+            return Factory.CreateMenuApp().GetByRelegation(id, relegation);
         }
 
         int MoveMenu()
         {
             var menus = JSon.JsonToModel<List<Menu>>(Request["menus"]);
-            var result = Factory.CreateMenuApp().SetSeq(menus);
-
-            return result;
+            return Factory.CreateMenuApp().SetSeq(menus);
         }
 
         int SaveMenu()

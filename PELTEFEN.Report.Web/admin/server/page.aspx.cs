@@ -81,8 +81,7 @@ namespace PELTEFEN.Report.Web.admin.server
         {
             var page = JSon.JsonToModel<PageConfig>(Request["page"]);
 
-            var result = Factory.CreatePageApp().Save(page);
-            return result;
+            return Factory.CreatePageApp().Save(page);
         }
     }
 }

@@ -58,8 +58,7 @@ namespace PELTEFEN.Report.Web.admin.server
             string name = HttpUtility.UrlDecode(Request["name"]);
             Dictionary<string, string> search = new Dictionary<string, string>();
             search.Add("name", name);
-            var result = Factory.CreateReportTemplateApp().Search(page, count, search);
-            return result;
+            return Factory.CreateReportTemplateApp().Search(page, count, search);
         }
 
         int Save()
@@ -70,8 +69,7 @@ namespace PELTEFEN.Report.Web.admin.server
                 ReportTemplate model = new ReportTemplate();
                 model.Content = Request["content"];
                 model.DisplayName = Request["name"];
-                var result = Factory.CreateReportTemplateApp().Insert(model);
-                return result;
+                return Factory.CreateReportTemplateApp().Insert(model);
             }
             else
             {
@@ -79,8 +77,7 @@ namespace PELTEFEN.Report.Web.admin.server
                 model.Id = int.Parse(id);
                 model.Content = Request["content"];
                 model.DisplayName = Request["name"];
-                var result = Factory.CreateReportTemplateApp().Update(model);
-                return result;
+                return Factory.CreateReportTemplateApp().Update(model);
             }
 
 
@@ -89,8 +86,7 @@ namespace PELTEFEN.Report.Web.admin.server
         int Delete()
         {
             int id = int.Parse(Request.Form["id"]);
-            int result = Factory.CreateReportTemplateApp().Delete(id);
-            return result;
+            return Factory.CreateReportTemplateApp().Delete(id);
         }
         #endregion
 
