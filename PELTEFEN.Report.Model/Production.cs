@@ -3,10 +3,10 @@ using System.Runtime.Serialization;
 
 namespace PELTEFEN.Report.Model
 {
-        /// <summary>
-        /// A product that is tied to one report framework through ReportFrameworkId.
-        /// </summary>
-        [Serializable]
+    /// <summary>
+    /// A product that is tied to one report framework through ReportFrameworkId.
+    /// </summary>
+    [Serializable]
     [DataContract]
     public class Production : BaseModel
     {
@@ -29,7 +29,7 @@ namespace PELTEFEN.Report.Model
         /// <summary>
         /// 产品编码
         /// </summary>
-         [DataMember]
+        [DataMember]
         public string Code
         { get; set; }
 
@@ -38,7 +38,7 @@ namespace PELTEFEN.Report.Model
         /// <summary>
         /// 产品显示名称
         /// </summary>
-         [DataMember]
+        [DataMember]
         public string DisplayName
         { get; set; }
 
