@@ -71,6 +71,8 @@ http {
             fastcgi_param PATH_INFO "";
             fastcgi_pass 127.0.0.1:$FCGI_PORT;
         }
+        # The build's obj/ lies in the web root too.
+        location /obj/ { return 404; }
     }
 }
 CONF
